@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MultiresolutionObject : MonoBehaviour {
+
+	GUITexture texture;
+	// Use this for initialization
+	void Start () 
+	{
+		texture = transform.GetComponent<GUITexture>();
+		// Converts the inset once. Running it again would apply getX and getY to values already
+		// converted.
+		texture.pixelInset = new Rect(Utils.getX(texture.pixelInset.x), Utils.getY(texture.pixelInset.y), Utils.getX(texture.pixelInset.width), Utils.getY(texture.pixelInset.height));
+	}
+}
