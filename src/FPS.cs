@@ -41,7 +41,7 @@ public class FPS : MonoBehaviour
 	SpriteRenderer d;
 	GameObject damage, muzzleFlash;
 	public GameObject prefab_bullet;
-	Timer gameTimer;
+	GameTimer gameTimer;
 	bool isReloading;
 	// ui stuff
 	GameObject gameOverDialog, gamePauseDialog, ScoreAndTimePanel, objectiveText;
@@ -183,11 +183,10 @@ public class FPS : MonoBehaviour
         sparkAnimator.particleEmitter.emit = false;
 
 
-        // Array has 10 slots but only HealthBar1..HealthBar9 are filled, so index 9 stays null.
-        // DoDamage only touches index health - 1 while health - 1 > 0, so health must start at 10
-        // or less.
+        // HealthBar1..HealthBar10 fill all 10 slots. DoDamage only touches index health - 1 while
+        // health - 1 > 0, so health must start at 10 or less.
         healthBars = new GameObject[10];
-        for (int i = 1; i <= 9; i++)
+        for (int i = 1; i <= 10; i++)
         {
             healthBars[i - 1] = GameObject.Find("HealthBar" + i);
         }
@@ -443,7 +442,7 @@ public class FPS : MonoBehaviour
     /// </summary>
     public void StartGameNowEvent(int s)
     {
-        gameTimer.StartTimer();
+        gameTimer.StartTime();
         GameConstants.isGameStarted = true;
     }
 
@@ -484,7 +483,7 @@ public class FPS : MonoBehaviour
             GameConstants.isGamePaused = true;
             ScoreAndTimePanel.SetActive(false);
             gamePauseDialog.SetActive(true);
-            gameTimer.pause();
+            gameTimer.Pause();
             // Slow-bullet audio is stopped rather than paused, so it does not resume.
             if (audio_slowBullet.isPlaying)
 	        {
@@ -514,7 +513,7 @@ public class FPS : MonoBehaviour
             GameConstants.isGamePaused = false;
             ScoreAndTimePanel.SetActive(true);
             gamePauseDialog.SetActive(false);
-            gameTimer.resume();
+            gameTimer.Resume();
             transform.parent.parent.audio.Play();
             GameObject[] gos = GameObject.FindGameObjectsWithTag("Area");
             for (int i = 0; i < gos.Length; i++)
@@ -607,7 +606,7 @@ public class FPS : MonoBehaviour
                     PlayerPrefs.SetInt("showChartboost", 0);
                 }
                 PlayerPrefs.Save();
-                gameTimer.pause();
+                gameTimer.Pause();
                 ScoreAndTimePanel.SetActive(false);
                 gameOverDialog.SetActive(true);
                 nextMissionButton.gameObject.SetActive(false);
@@ -740,9 +739,9 @@ public class FPS : MonoBehaviour
                     if (Time.time > nextFire)
                     {
                         nextFire = Time.time + fireRate;
-                        // Subtracting 0 leaves the magazine unchanged, so the reload branch below
-                        // runs only once bulletsPerMagazine is already 0 or less.
-                        bulletsPerMagazine -= 0;
+                        // A shot takes one round; the shot that empties the magazine starts the
+                        // reload below instead of firing.
+                        bulletsPerMagazine -= 1;
                         if (bulletsPerMagazine <= 0)
                         {
                             if (totalBullets + bulletsPerMagazine > 0)
@@ -1136,11 +1135,11 @@ public class FPS : MonoBehaviour
         return rect.Contains(point);
     }
 
-    Timer CreateTimer(int delay_)
+    GameTimer CreateTimer(int delay_)
     {
         GameObject timer = (GameObject)Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
-        // The timer prefab must carry a component named "Timer".
-        Timer tmr = (Timer)timer.GetComponent("Timer");
+        // The timer prefab must carry a component named "GameTimer".
+        GameTimer tmr = (GameTimer)timer.GetComponent("GameTimer");
         tmr.SetTimeDuration(delay_);
         return tmr;
     }
