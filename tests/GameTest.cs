@@ -7,21 +7,22 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts as a fresh run of the program: static state cleared, no saved
+/// <summary>Each test starts as a fresh run of the program: static state as at start, no saved
 /// prefs, the host's scenes registered, and what the game prints captured.</summary>
 public abstract class GameTest : IDisposable
 {
 	readonly TextWriter console = Console.Out;
 	StringWriter output = new StringWriter();
 
+	// The static fields as the program starts, put back before each test.
+	static readonly FieldInfo[] statics = new[] { typeof(FPS).Assembly, typeof(Engine).Assembly }.SelectMany(a => a.GetTypes())
+		.Where(t => !t.IsGenericTypeDefinition).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+	static readonly object[] initial = statics.Select(f => f.GetValue(null)).ToArray();
+
 	protected GameTest()
 	{
-		foreach (Type t in new[] { typeof(FPS).Assembly, typeof(Engine).Assembly }.SelectMany(a => a.GetTypes()).Where(t => !t.IsGenericTypeDefinition))
-		{
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
-		}
+		for (int i = 0; i < statics.Length; i++) statics[i].SetValue(null, initial[i]);
 		Engine.Reset();
 		PlayerPrefs.file = Path.GetTempFileName();
 		Scenes.Register();
