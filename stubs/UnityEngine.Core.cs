@@ -207,7 +207,6 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Clear();
-			destroys.Clear();
 			pendingLevel = null;
 			Time.time = Time.timeSinceLevelLoad = 0;
 			Input.EndFrame();
@@ -221,6 +220,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects) Kill(g);
 			objects.Clear();
+			destroys.Clear();
 			Physics.touching.Clear();
 		}
 
@@ -304,7 +304,7 @@ namespace UnityEngine
 			{
 				destroys.Remove(d);
 				GameObject g = d.Item1 as GameObject;
-				if (g == null)
+				if ((object)g == null)
 				{
 					Component c = (Component)d.Item1;
 					c.gameObject.components.Remove(c);
