@@ -26,7 +26,7 @@ public class Bullet : MonoBehaviour
 
 	void Update()
 	{
-		if (!target || GameConstants.isGamePaused)
+		if (!target || GameConstants.isGamePaused || GameConstants.isGameOver)
 		{
 			return;
 		}
