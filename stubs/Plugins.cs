@@ -11,7 +11,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInOutElastic, easeInBack }
+	public enum EaseType { easeInOutElastic, easeInBack }
 
 	string kind, oncomplete;
 	Hashtable args;

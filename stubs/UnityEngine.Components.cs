@@ -53,7 +53,6 @@ namespace UnityEngine
 	}
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material = new Material();
 		internal override Component CloneTo(GameObject go)
 		{
@@ -80,8 +79,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 	}
 	public class ParticleEmitter : Component
 	{

@@ -23,7 +23,6 @@ namespace UnityEngine
 		public static void Destroy(Object o) { Destroy(o, 0); }
 		public static void Destroy(Object o, float t) { if (Alive(o)) Engine.destroys.Add(Tuple.Create(o, Time.time + t)); }
 
-		public static Object Instantiate(Object original) { GameObject g = (GameObject)original; return Instantiate(g, g.transform.position, g.transform.rotation); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			var map = new Dictionary<object, object>();
@@ -84,7 +83,6 @@ namespace UnityEngine
 		public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -117,7 +115,6 @@ namespace UnityEngine
 		public new string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public void SendMessage(string method, SendMessageOptions options) { gameObject.SendMessage(method, options); }
 		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(method, value, options); }

@@ -24,20 +24,18 @@ namespace UnityEngine
 	/// <summary>Input for the frame; the host sets it with Hold, Release and Mouse before a frame.</summary>
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		static bool mouseHeld, mouseDown, mouseUp;
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static bool mouseHeld, mouseDown;
 		public static Vector3 mousePosition;
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index"); }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
-		public static void Hold(KeyCode key) { if (held.Add(key)) down.Add(key); }
+		public static void Hold(KeyCode key) { held.Add(key); }
 		public static void Release(KeyCode key) { if (held.Remove(key)) up.Add(key); }
 		public static void Release() { held.Clear(); mouseHeld = false; }
 		/// <summary>Presses (true), moves (null) or lifts (false) the left button at x, y.</summary>
@@ -45,9 +43,9 @@ namespace UnityEngine
 		{
 			mousePosition = new Vector3(x, y, 0);
 			if (press == true) mouseHeld = mouseDown = true;
-			if (press == false) { mouseHeld = false; mouseUp = true; }
+			if (press == false) mouseHeld = false;
 		}
-		internal static void EndFrame() { down.Clear(); up.Clear(); mouseDown = mouseUp = false; }
+		internal static void EndFrame() { up.Clear(); mouseDown = false; }
 	}
 
 	public enum ScreenOrientation { Portrait, Landscape }
@@ -153,8 +151,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	/// <summary>Boxes aligned with the world axes; rigidbodies moved by their velocity.</summary>
