@@ -1,5 +1,7 @@
 // The scenes the engine would load from its scene files: only the objects, names, tags,
 // components and inspector values that the game's scripts look up or read.
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -8,10 +10,10 @@ public static class Scenes
 	public static void Register()
 	{
 		Engine.scenes.Clear();
-		Engine.scenes.Add(new System.Collections.Generic.KeyValuePair<string, System.Action>("MainMenu", MainMenu));
-		Engine.scenes.Add(new System.Collections.Generic.KeyValuePair<string, System.Action>("WeaponSelectionScene", WeaponSelectionScene));
-		for (int i = 1; i <= 3; i++)
-			Engine.scenes.Add(new System.Collections.Generic.KeyValuePair<string, System.Action>("Level" + i, Level));
+		Action<string, Action> add = (name, build) => Engine.scenes.Add(new KeyValuePair<string, Action>(name, build));
+		add("MainMenu", MainMenu);
+		add("WeaponSelectionScene", WeaponSelectionScene);
+		for (int i = 1; i <= 3; i++) add("Level" + i, Level);
 	}
 
 	static GameObject Make(string name, GameObject parent = null, string tag = "Untagged", bool active = true)
@@ -72,7 +74,7 @@ public static class Scenes
 	static void WeaponSelectionScene()
 	{
 		Make("WeaponSelection").AddComponent<WeaponSelectionScript>();
-		foreach (string name in System.Enum.GetNames(typeof(WeaponSelectionScript.WeaponType)).Concat(new[] { "StartButton" }))
+		foreach (string name in Enum.GetNames(typeof(WeaponSelectionScript.WeaponType)).Concat(new[] { "StartButton" }))
 			Button(name, null, "Button");
 	}
 

@@ -236,8 +236,7 @@ namespace UnityEngine
 		/// <summary>Takes a built object out of the scene: it is a prefab, used only to be cloned.</summary>
 		public static GameObject Prefab(GameObject go)
 		{
-			objects.Remove(go);
-			foreach (Transform child in go.transform.children) Prefab(child.gameObject);
+			foreach (GameObject part in go.Hierarchy()) objects.Remove(part);
 			return go;
 		}
 
@@ -270,7 +269,7 @@ namespace UnityEngine
 			foreach (Component c in g.components) c.destroyed = true;
 		}
 
-		static List<T> Live<T>() where T : Component
+		internal static List<T> Live<T>() where T : Component
 		{
 			return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 		}
@@ -308,7 +307,7 @@ namespace UnityEngine
 					c.destroyed = true;
 					continue;
 				}
-				foreach (GameObject part in g.GetComponentsInChildrenAll())
+				foreach (GameObject part in g.Hierarchy())
 				{
 					objects.Remove(part);
 					Kill(part);
@@ -335,11 +334,12 @@ namespace UnityEngine
 				}
 		}
 
-		static IEnumerable<GameObject> GetComponentsInChildrenAll(this GameObject g)
+		/// <summary>The object and all below it.</summary>
+		static IEnumerable<GameObject> Hierarchy(this GameObject g)
 		{
 			yield return g;
 			foreach (Transform child in g.transform.children)
-				foreach (GameObject part in child.gameObject.GetComponentsInChildrenAll()) yield return part;
+				foreach (GameObject part in child.gameObject.Hierarchy()) yield return part;
 		}
 
 		/// <summary>Sends a message to every object of the scene, as Unity does for OnApplicationQuit.</summary>

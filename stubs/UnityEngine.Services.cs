@@ -158,7 +158,7 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
-		static List<BoxCollider> Boxes() { return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList(); }
+		static List<BoxCollider> Boxes() { return Engine.Live<BoxCollider>().Where(c => c.enabled).ToList(); }
 
 		/// <summary>The nearest box that the ray enters (a box around its origin is not entered).</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
@@ -187,7 +187,7 @@ namespace UnityEngine
 		/// <summary>Moves bodies (those not kinematic also fall), then sends OnCollisionEnter to both objects of a new overlap.</summary>
 		internal static void Step(float dt)
 		{
-			foreach (Rigidbody body in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+			foreach (Rigidbody body in Engine.Live<Rigidbody>())
 			{
 				if (!body.isKinematic) body.velocity = body.velocity + new Vector3(0, -9.81f * dt, 0);
 				body.transform.position = body.transform.position + body.velocity * dt;
