@@ -7,6 +7,9 @@ using UnityEngine;
 
 public static class Host
 {
+	// The screen size the game sees from the next load on.
+	static int screenWidth = Screen.width, screenHeight = Screen.height;
+
 	public static void Main()
 	{
 		PlayerPrefs.Load();
@@ -27,6 +30,8 @@ public static class Host
 		{
 			case "load":
 				int index;
+				Screen.width = screenWidth;
+				Screen.height = screenHeight;
 				if (Engine.Load(int.TryParse(arg, out index) ? (object)index : arg)) Engine.Frame();
 				else Console.WriteLine("no scene " + arg + " in this host");
 				break;
@@ -51,6 +56,15 @@ public static class Host
 				if (w[1] == "up") Input.Mouse(false, Input.mousePosition.x, Input.mousePosition.y);
 				else Input.Mouse(w[1] == "down" ? true : (bool?)null, Number(w[2]), Number(w[3]));
 				Engine.Frame();
+				break;
+			case "touch":
+				TouchPhase phase = w[1] == "down" ? TouchPhase.Began : w[1] == "move" ? TouchPhase.Moved : TouchPhase.Ended;
+				if (Input.Finger(int.Parse(w[2]), phase, phase == TouchPhase.Ended ? new Vector2() : new Vector2(Number(w[3]), Number(w[4])))) Engine.Frame();
+				else Console.WriteLine("finger " + w[2] + " is not down");
+				break;
+			case "screen":
+				screenWidth = int.Parse(w[1]);
+				screenHeight = int.Parse(w[2]);
 				break;
 			case "wait":
 				for (int i = (int)Math.Round(Number(arg) / Time.deltaTime); i > 0; i--) Engine.Frame();
@@ -88,6 +102,8 @@ public static class Host
 		string s = name + ": " + (g.activeInHierarchy ? "active" : "inactive") + ", tag " + g.tag + ", position " + g.transform.position;
 		TextMesh text = g.GetComponent<TextMesh>();
 		if (text != null) s += ", text \"" + text.text + "\"";
+		GUITexture texture = g.GetComponent<GUITexture>();
+		if (texture != null) s += ", pixel inset " + texture.pixelInset;
 		DialogButton button = g.GetComponent<DialogButton>();
 		if (button != null) s += ", taps " + (button.isTouchEnabled ? "on" : "off") + (button.isDisabled ? ", disabled" : "") + (button.isSelected ? ", selected" : "");
 		Console.WriteLine(s);

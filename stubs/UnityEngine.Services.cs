@@ -21,14 +21,17 @@ namespace UnityEngine
 		public Vector2 position;
 	}
 
-	/// <summary>Input for the frame; the host sets it with Hold, Release and Mouse before a frame.</summary>
+	/// <summary>Input for the frame; the host sets it with Hold, Release, Mouse and Finger before a frame.</summary>
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static bool mouseHeld, mouseDown;
 		public static Vector3 mousePosition;
-		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index"); }
+		// The fingers down, in the order they went down, and their touches for this frame.
+		static readonly List<int> fingers = new List<int>();
+		static readonly List<Touch> touches = new List<Touch>();
+		public static int touchCount { get { return touches.Count; } }
+		public static Touch GetTouch(int index) { return touches[index]; }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
@@ -37,7 +40,7 @@ namespace UnityEngine
 
 		public static void Hold(KeyCode key) { held.Add(key); }
 		public static void Release(KeyCode key) { if (held.Remove(key)) up.Add(key); }
-		public static void Release() { held.Clear(); mouseHeld = false; }
+		public static void Release() { held.Clear(); mouseHeld = false; fingers.Clear(); touches.Clear(); }
 		/// <summary>Presses (true), moves (null) or lifts (false) the left button at x, y.</summary>
 		public static void Mouse(bool? press, float x, float y)
 		{
@@ -45,7 +48,36 @@ namespace UnityEngine
 			if (press == true) mouseHeld = mouseDown = true;
 			if (press == false) mouseHeld = false;
 		}
-		internal static void EndFrame() { up.Clear(); mouseDown = false; }
+		/// <summary>Puts a finger down at position (Began), moves it there (Moved) or lifts it (Ended)
+		/// for the next frame; false when the finger to move or lift is not down.</summary>
+		public static bool Finger(int finger, TouchPhase phase, Vector2 position)
+		{
+			int i = fingers.IndexOf(finger);
+			if (i < 0 && phase != TouchPhase.Began) return false;
+			if (i < 0)
+			{
+				fingers.Add(finger);
+				touches.Add(new Touch());
+				i = touches.Count - 1;
+			}
+			if (phase == TouchPhase.Ended) position = touches[i].position;
+			else if (phase == TouchPhase.Moved && position.x == touches[i].position.x && position.y == touches[i].position.y) phase = TouchPhase.Stationary;
+			touches[i] = new Touch { phase = phase, position = position };
+			return true;
+		}
+
+		internal static void EndFrame()
+		{
+			up.Clear();
+			mouseDown = false;
+			for (int i = touches.Count - 1; i >= 0; i--)
+				if (touches[i].phase == TouchPhase.Ended)
+				{
+					touches.RemoveAt(i);
+					fingers.RemoveAt(i);
+				}
+				else touches[i] = new Touch { phase = TouchPhase.Stationary, position = touches[i].position };
+		}
 	}
 
 	public enum ScreenOrientation { Portrait, Landscape }

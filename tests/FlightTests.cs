@@ -106,10 +106,7 @@ public class FlightTests : GameTest
 	[Fact]
 	public void MultiresolutionObjectScalesItsInsetOnce()
 	{
-		Screen.width = 1600;
-		Screen.height = 960;
-		Run("load Level1", "wait 1");
-		Rect inset = Get<GUITexture>("TimeBarInset").pixelInset;
-		Assert.Equal(new Rect(20, 20, 320, 96), inset);
+		Run("screen 1280 720", "load Level1", "wait 1");
+		Assert.Equal(new Rect(16, 15, 256, 72), Get<GUITexture>("TimeBarInset").pixelInset);
 	}
 }

@@ -15,7 +15,7 @@ public abstract class GameTest : IDisposable
 	StringWriter output = new StringWriter();
 
 	// The static fields as the program starts, put back before each test.
-	static readonly FieldInfo[] statics = new[] { typeof(FPS).Assembly, typeof(Engine).Assembly }.SelectMany(a => a.GetTypes())
+	static readonly FieldInfo[] statics = new[] { typeof(FPS).Assembly, typeof(Engine).Assembly, typeof(Host).Assembly }.SelectMany(a => a.GetTypes())
 		.Where(t => !t.IsGenericTypeDefinition).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 		.Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
 	static readonly object[] initial = statics.Select(f => f.GetValue(null)).ToArray();

@@ -103,6 +103,18 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void TouchFireWhileAnotherFingerDragsOntoAnEnemy()
+	{
+		Run("platform Android");
+		Play();
+		Run("touch down 1 400 240", "touch move 1 370 240", "touch down 2 730 70", "wait 0.5");
+		Assert.False(Get<Enemy>("Enemy1").isHit);
+		Run("touch move 1 400 240", "wait 0.5", "touch up 1", "touch up 2");
+		Assert.True(Get<Enemy>("Enemy1").isHit);
+		Assert.Equal(0, Input.touchCount);
+	}
+
+	[Fact]
 	public void HeadshotFliesSlowlyAndKills()
 	{
 		Play();
