@@ -94,7 +94,7 @@ public class iTweenPath : MonoBehaviour
 
 	public static Vector3[] GetPath(string requestedName)
 	{
-		iTweenPath path = Engine.objects.Select(g => g.GetComponent<iTweenPath>()).FirstOrDefault(p => p != null && p.pathName == requestedName);
+		iTweenPath path = Engine.Live<iTweenPath>().FirstOrDefault(p => p.pathName == requestedName);
 		return path == null ? null : path.nodes.ToArray();
 	}
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 		public float fieldOfView = 60;
 		public static Camera main
 		{
-			get { return Engine.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
+			get { return Engine.Live<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
 		}
 		/// <summary>The ray from the camera through a viewport point (0..1 on each axis).</summary>
 		public Ray ViewportPointToRay(Vector3 p)
