@@ -18,7 +18,7 @@ public class GameTimer : MonoBehaviour
 	/// Textures are loaded here so timebar_rect can take its size from the bar texture before the
 	/// first OnGUI.
 	/// </summary>
-	public GameTimer()
+	void Awake()
 	{
 		texture_gameplay_timebar_clock = (Texture2D)Resources.Load("GamePlay/timebar_clock", typeof(Texture2D));
 		texture_gameplay_timebar = (Texture2D)Resources.Load("GamePlay/timebar", typeof(Texture2D));

@@ -37,6 +37,8 @@ namespace UnityEngine
 						object v = f.GetValue(c);
 						if (v is Object && map.ContainsKey(v)) f.SetValue(c, map[v]);
 					}
+			foreach (MonoBehaviour b in map.Values.OfType<MonoBehaviour>())
+				if (b.gameObject.activeInHierarchy) Engine.Call(b, "Awake");
 			return copy;
 		}
 		public override string ToString() { return name; }
@@ -73,9 +75,13 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component, new()
 		{
+			// As in Unity: no Resources.Load in a MonoBehaviour's constructor; Awake at once when active.
+			Resources.inConstructor = typeof(MonoBehaviour).IsAssignableFrom(typeof(T));
 			T c = new T();
+			Resources.inConstructor = false;
 			c.gameObject = this;
 			components.Add(c);
+			if (c is MonoBehaviour && activeInHierarchy) Engine.Call(c, "Awake");
 			return c;
 		}
 		internal T Shortcut<T, TNew>() where TNew : Component, T, new() { T c = GetComponent<T>(); return c != null ? c : AddComponent<TNew>(); }

@@ -124,10 +124,12 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+		internal static bool inConstructor;
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type)
 		{
+			if (inConstructor) throw new InvalidOperationException("Load is not allowed to be called from a MonoBehaviour constructor; call it in Awake or Start");
 			string ext = typeof(Texture).IsAssignableFrom(type) ? ".png" : type == typeof(Object) || type == typeof(GameObject) ? ".prefab" : null;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
 			if (ext == null || !File.Exists(file)) return null;
