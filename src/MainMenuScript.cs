@@ -217,7 +217,6 @@ public class MainMenuScript : MonoBehaviour {
 		// Tagging is 1-based and indexes briefArray as index-1, so it must lie within briefArray.
 		index = selectedLevel.transform.GetChild(0).GetComponent<DialogButton>().Tagging;
 		briefArray[index-1].SetActive(true);
-		PlayButtonSound();
 	}
 	
 	void  missionSelectionButton_OnClickListener(GameObject sender)
