@@ -91,7 +91,7 @@ public class Missile : MonoBehaviour {
 				      
 				      isDestroyMe = true;
 
-				      audio.PlayOneShot(sound_headHit);
+				      AudioSource.PlayClipAtPoint(sound_headHit, transform.position);
 
 				      rigidbody.isKinematic = true;
 				

@@ -99,6 +99,7 @@ namespace UnityEngine
 		public void Play(ulong delay) { isPlaying = true; }
 		public void PlayDelayed(float delay) { isPlaying = true; }
 		public void PlayOneShot(AudioClip clip) { }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 	}
