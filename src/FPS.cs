@@ -1153,4 +1153,9 @@ public class FPS : MonoBehaviour
     {
         FlurryAgent.Instance.onEndSession();
     }
+
+    void OnDestroy()
+    {
+        GooglePlayCenterWrapper.onSignInSucceededEvent -= onSignInSucceededEventListener;
+    }
 }

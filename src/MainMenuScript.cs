@@ -40,6 +40,11 @@ public class MainMenuScript : MonoBehaviour {
 		Debug.Log ("   *****   Unity3D :     OnApplicationQuit()    called");
 		FlurryAgent.Instance.onEndSession ();
 	}
+	
+	void OnDestroy()
+	{
+		GooglePlayCenterWrapper.onSignInSucceededEvent -= onSignInSucceededEventListener;
+	}
 		
 	void Start () 
 	{

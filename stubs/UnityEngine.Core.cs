@@ -272,7 +272,11 @@ namespace UnityEngine
 		static void Kill(GameObject g)
 		{
 			g.destroyed = true;
-			foreach (Component c in g.components) c.destroyed = true;
+			foreach (Component c in g.components)
+			{
+				if (c is MonoBehaviour) Call(c, "OnDestroy");
+				c.destroyed = true;
+			}
 		}
 
 		internal static List<T> Live<T>() where T : Component
