@@ -514,6 +514,11 @@ public class FPS : MonoBehaviour
             ScoreAndTimePanel.SetActive(true);
             gamePauseDialog.SetActive(false);
             gameTimer.Resume();
+            // A reload sound paused by the pause menu carries on with Play.
+            if (isReloading)
+	        {
+                audio_weaponReload.Play();
+	        }
             transform.parent.parent.audio.Play();
             GameObject[] gos = GameObject.FindGameObjectsWithTag("Area");
             for (int i = 0; i < gos.Length; i++)
