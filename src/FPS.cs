@@ -669,7 +669,7 @@ public class FPS : MonoBehaviour
                 minutes = elapsedTime / 60;
             }
             elapsedTime = elapsedTime % 60;
-            if (minutes < 60)
+            if (minutes < 10)
             {
                 text_time.text = "0" + minutes + ":" + elapsedTime;
             }
