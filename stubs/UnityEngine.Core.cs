@@ -272,11 +272,13 @@ namespace UnityEngine
 		static void Kill(GameObject g)
 		{
 			g.destroyed = true;
-			foreach (Component c in g.components)
-			{
-				if (c is MonoBehaviour) Call(c, "OnDestroy");
-				c.destroyed = true;
-			}
+			foreach (Component c in g.components) Kill(c);
+		}
+
+		static void Kill(Component c)
+		{
+			if (c is MonoBehaviour) Call(c, "OnDestroy");
+			c.destroyed = true;
 		}
 
 		internal static List<T> Live<T>() where T : Component
@@ -314,7 +316,7 @@ namespace UnityEngine
 				{
 					Component c = (Component)d.Item1;
 					c.gameObject.components.Remove(c);
-					c.destroyed = true;
+					Kill(c);
 					continue;
 				}
 				foreach (GameObject part in g.Hierarchy())
