@@ -6,7 +6,7 @@ public class GameTimer : MonoBehaviour
 	public  bool isPaused  = false;
 	
 	private float timeDelay;
-	private float offsetx;
+	private float widthPerSecond;
 	
 	public Texture2D texture_gameplay_timebar_clock;
 	public Texture2D texture_gameplay_timebar;
@@ -39,7 +39,7 @@ public class GameTimer : MonoBehaviour
 		      GUI.depth = 2;
 		
 		      DrawBackground(520,20, texture_gameplay_timerbar_back, -5, -5);  
-		      DrawTimeBarBackground (525,25, texture_gameplay_timebar, -5, -5);
+		      DrawTimeBar (525,25, texture_gameplay_timebar, -5, -5);
               DrawBackground(445,0, texture_gameplay_timebar_clock, -10, -10);
 	}
 	
@@ -50,18 +50,17 @@ public class GameTimer : MonoBehaviour
 		      GUI.DrawTexture(new Rect(Utils.getX(x), Utils.getY(y), Utils.getX(texture_.width) , Utils.getY(texture_.height +offsetY)), texture_ );
 	}
 	
-	void  DrawTimeBarBackground(float x, float y, Texture2D texture_, float offsetX, float offsetY)
+	void  DrawTimeBar(float x, float y, Texture2D texture_, float offsetX, float offsetY)
 	{
 		      offsetX = (Utils.getX(texture_.width)* (offsetX/ 100));
 		      offsetY = (Utils.getY(texture_.height) *(offsetY/ 100));
 		     
 		      if (!isPaused && isStarted)
 		      {
-		           // offsetx is the field set by SetTimeDuration, not the offsetX parameter. Until
-		           // that call it is 0 and the bar stays full. Example: bar 200 wide with duration
-		           // 50 gives offsetx 4, so after 10 unpaused seconds the width is getX(200) -
-		           // getX(4)*10.
-		           timebar_rect.width = (Utils.getX(texture_gameplay_timebar.width)) - (Utils.getX(offsetx) * (float)(Time.timeSinceLevelLoad - start - paused_seconds));
+		           // widthPerSecond is set by SetTimeDuration. Until that call it is 0 and the bar
+		           // stays full. Example: bar 200 wide with duration 50 gives widthPerSecond 4, so
+		           // after 10 unpaused seconds the width is getX(200) - getX(4)*10.
+		           timebar_rect.width = (Utils.getX(texture_gameplay_timebar.width)) - (Utils.getX(widthPerSecond) * (float)(Time.timeSinceLevelLoad - start - paused_seconds));
 		      }
 		      
 		      GUI.DrawTexture(timebar_rect, texture_ );           
@@ -112,9 +111,8 @@ public class GameTimer : MonoBehaviour
 	public void SetTimeDuration(float t) 
 	{
 		timeDelay = t;
-	    // t must be above zero. With 0 the quotient is infinite. offsetx is bar width drained per
-	    // second.
-	    offsetx = (texture_gameplay_timebar.width/ timeDelay);
+	    // t must be above zero. With 0 the quotient is infinite.
+	    widthPerSecond = (texture_gameplay_timebar.width/ timeDelay);
 	}
 
 	
