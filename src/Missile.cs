@@ -9,12 +9,12 @@ public class Missile : MonoBehaviour {
 	private bool isDestroyMe = false;
 	public GameObject prefab_detonator;
 
-	private GameObject targetEnemy;
+	private GameObject targetObject;
 
 	private float speed = 25.0f;
 
-	AudioSource audio_fire;
-	private AudioClip sound_headHit;		
+	AudioSource audio_explosion;
+	private AudioClip sound_explosion;		
 
 	private FPS player;
 
@@ -26,25 +26,25 @@ public class Missile : MonoBehaviour {
 		// Child index 1 must hold a Camera.
 		cam = transform.GetChild(1).GetComponent<Camera>();
 
-		sound_headHit = (AudioClip) Resources.Load("Sound/NearExplosionA", typeof(AudioClip));
+		sound_explosion = (AudioClip) Resources.Load("Sound/NearExplosionA", typeof(AudioClip));
 		
-		audio_fire = gameObject.AddComponent<AudioSource>();
-		audio_fire.clip = sound_headHit;
-		audio_fire.playOnAwake = false;
-		audio_fire.Stop();
-		audio_fire.loop = false;
-		audio_fire.volume = 1.0f;
-		audio_fire.rolloffMode = AudioRolloffMode.Linear;
+		audio_explosion = gameObject.AddComponent<AudioSource>();
+		audio_explosion.clip = sound_explosion;
+		audio_explosion.playOnAwake = false;
+		audio_explosion.Stop();
+		audio_explosion.loop = false;
+		audio_explosion.volume = 1.0f;
+		audio_explosion.rolloffMode = AudioRolloffMode.Linear;
 
-		audio_fire.gameObject.SetActive(true);
+		audio_explosion.gameObject.SetActive(true);
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
-	    if (!isDestroyMe && targetEnemy)
+	    if (!isDestroyMe && targetObject)
 		{
-		      transform.LookAt(targetEnemy.transform);
+		      transform.LookAt(targetObject.transform);
 		      if ((GameConstants.isGamePaused) || (GameConstants.isGameOver))
 		      {
 		              // Stops while paused or over, then continues at speed once play resumes.
@@ -60,7 +60,7 @@ public class Missile : MonoBehaviour {
 	public  void setTargetObject( GameObject obj  )
 	{
 	    // The target is the parent of the object passed in, so obj must have a parent.
-	    targetEnemy = obj.transform.parent.gameObject;
+	    targetObject = obj.transform.parent.gameObject;
 	    rigidbody.isKinematic = false;
 		
 		if (smoke_trail)
@@ -91,14 +91,14 @@ public class Missile : MonoBehaviour {
 				      
 				      isDestroyMe = true;
 
-				      AudioSource.PlayClipAtPoint(sound_headHit, transform.position);
+				      AudioSource.PlayClipAtPoint(sound_explosion, transform.position);
 
 				      rigidbody.isKinematic = true;
 				
-				if (targetEnemy)
+				if (targetObject)
 				{
 					// DontRequireReceiver avoids an error when the root has no HitMe method.
-					targetEnemy.transform.root.SendMessage("HitMe" ,SendMessageOptions.DontRequireReceiver);
+					targetObject.transform.root.SendMessage("HitMe" ,SendMessageOptions.DontRequireReceiver);
 					GameObject detonator = (GameObject)Instantiate(prefab_detonator, transform.position, Quaternion.identity);
 					// Zero power and radius leave the explosion visual only, with no physics push.
 					detonator.GetComponent<DetonatorForce>().power = 0.0f;
