@@ -559,9 +559,9 @@ public class FPS : MonoBehaviour
     }
     /// <summary>
     /// Score rises by 30 times the weapon multiplier per call. The kill total is read from
-    /// GameConstants, which the caller must have updated already; kil is only displayed.
+    /// GameConstants, which the caller must have updated already; kills is only displayed.
     /// </summary>
-    public void SetTotalKills(int kil)
+    public void SetTotalKills(int kills)
     {
         GameConstants.totalPoints += 30 * GameConstants.SelectedWeaponPoints;
 
@@ -569,7 +569,7 @@ public class FPS : MonoBehaviour
         PlayerPrefs.SetInt("points", GameConstants.totalPoints);
         PlayerPrefs.Save();
 
-        text_kills.text = string.Empty + kil;
+        text_kills.text = string.Empty + kills;
         text_points.text = string.Empty + GameConstants.totalPoints;
     }
     public void setPointsText(int p)
@@ -792,7 +792,7 @@ public class FPS : MonoBehaviour
                                 }
                                 muzzleFlash.animation.Play();
                             }
-                            DetonatorForce col;
+                            DetonatorForce force;
                             if (Physics.Raycast(ray, out hit, float.PositiveInfinity))
                             {
                                 if (hit.collider != null)
@@ -872,10 +872,10 @@ public class FPS : MonoBehaviour
                                         {
                                             // Detonators indices: 0 barrel, 2 jet, 3 vehicle; the
                                             // array order in the inspector must match.
-                                            GameObject effect1 = Instantiate(Detonators[2], hit.point, hit.transform.rotation) as GameObject;
-                                            col = effect1.GetComponent<DetonatorForce>();
-                                            col.power = 10000f;
-                                            col.radius = 15f;
+                                            GameObject explosion = Instantiate(Detonators[2], hit.point, hit.transform.rotation) as GameObject;
+                                            force = explosion.GetComponent<DetonatorForce>();
+                                            force.power = 10000f;
+                                            force.radius = 15f;
                                             audio.PlayOneShot(sound_explosion1);
                                         }
                                         Destroy(bullet);
@@ -886,10 +886,10 @@ public class FPS : MonoBehaviour
                                         OilTank oilTank = hit.collider.GetComponent<OilTank>();
                                         if (oilTank.DoDamage())
                                         {
-                                            GameObject effect2 = Instantiate(Detonators[0], hit.point, hit.transform.rotation) as GameObject;
-                                            col = effect2.GetComponent<DetonatorForce>();
-                                            col.power = 1500f;
-                                            col.radius = 15f;
+                                            GameObject explosion = Instantiate(Detonators[0], hit.point, hit.transform.rotation) as GameObject;
+                                            force = explosion.GetComponent<DetonatorForce>();
+                                            force.power = 1500f;
+                                            force.radius = 15f;
                                             audio.PlayOneShot(sound_explosion1);
                                         }
                                         Destroy(bullet);
@@ -901,10 +901,10 @@ public class FPS : MonoBehaviour
                                         if (vehicle.DoDamage())
                                         {
                                             Destroy(bullet);
-                                            GameObject effect1 = Instantiate(Detonators[3], hit.point, hit.transform.rotation) as GameObject;
-                                            col = effect1.GetComponent<DetonatorForce>();
-                                            col.power = 10000f;
-                                            col.radius = 30f;
+                                            GameObject explosion = Instantiate(Detonators[3], hit.point, hit.transform.rotation) as GameObject;
+                                            force = explosion.GetComponent<DetonatorForce>();
+                                            force.power = 10000f;
+                                            force.radius = 30f;
 
                                             audio.PlayOneShot(sound_explosion1);
                                         }
