@@ -318,7 +318,6 @@ public class MainMenuScript : MonoBehaviour {
 		EnableButtons(true);
 		// Not now leaves rateus unchanged, so the dialog returns on the next start while rateus
 		// stays 1.
-		int rateus = PlayerPrefs.GetInt("rateus", 0);
 		PlayerPrefs.Save();
 		FlurryAgent.Instance.logEvent("Not Now Button Click");
 	}
@@ -329,7 +328,6 @@ public class MainMenuScript : MonoBehaviour {
 		ratingDialog.SetActive(false);
 		EnableButtons(true);
 		SendFeedbackMail();
-		int rateus = PlayerPrefs.GetInt("rateus", 0);
 		PlayerPrefs.Save();
 		FlurryAgent.Instance.logEvent("Bug Button Click ");
 	}
